@@ -46,14 +46,25 @@ public class Program
         Input.axes["Horizontal"] = Input.axes["Vertical"] = 0;
         foreach (string word in words)
         {
-            if (word == "w") Input.axes["Vertical"] = 1;
-            else if (word == "s") Input.axes["Vertical"] = -1;
-            else if (word == "d") Input.axes["Horizontal"] = 1;
-            else if (word == "a") Input.axes["Horizontal"] = -1;
-            else if (word == "fire") Input.mouseDown.Add(0);
-            else if (word == "esc") Input.keysDown.Add(KeyCode.Escape);
-            else if (int.TryParse(word, out int count)) frames = count;
-            else Shown(word).onClick();
+            switch (word)
+            {
+                case "w": Input.axes["Vertical"] = 1; break;
+                case "s": Input.axes["Vertical"] = -1; break;
+                case "d": Input.axes["Horizontal"] = 1; break;
+                case "a": Input.axes["Horizontal"] = -1; break;
+                case "fire": Input.mouseDown.Add(0); break;
+                case "esc": Input.keysDown.Add(KeyCode.Escape); break;
+                default:
+                    if (int.TryParse(word, out int count))
+                    {
+                        frames = count;
+                    }
+                    else
+                    {
+                        Shown(word).onClick();
+                    }
+                    break;
+            }
         }
         for (int i = 0; i < frames; i++)
         {

@@ -22,10 +22,18 @@ namespace UnityEngine
                 clone.components.Add((Component)own[component]);
             }
             foreach (Component component in clone.components)
+            {
                 for (Type type = component.GetType(); type != typeof(Object); type = type.BaseType)
+                {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
                         if (field.GetValue(component) is object value && own.TryGetValue(value, out object part))
+                        {
                             field.SetValue(component, part);
+                        }
+                    }
+                }
+            }
             clone.transform = (Transform)own[original.transform];
             clone.transform.position = position;
             clone.transform.rotation = rotation;
