@@ -68,7 +68,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Fire_spawns_an_arrow_one_unit_away_in_each_of_eight_directions_or_the_last_facing()
+    public void Fire_spawns_an_arrow_one_unit_away_that_flies_each_of_eight_ways_or_the_last_facing()
     {
         // An empty line fires idle, toward the last facing; on a diagonal the vertical one.
         var shots = new[] { ("d", 1, 0, 1), ("a", -1, 0, -1), ("", -1, 0, -1), ("w", 0, 1, 2), ("s", 0, -1, -2),
@@ -81,15 +81,18 @@ public class GameTests
             AssertAt(from.x + x, from.y + y, arrow.transform.position);
             Assert.Equal(direction, arrow.direction);
         }
+        Program.Run("");
+        foreach (var ((_, x, y, _), arrow) in shots.Zip(All<Arrow_Behabiour>()))
+        {
+            Assert.Equal(5f * x, arrow.rb.velocity.x);
+            Assert.Equal(5f * y, arrow.rb.velocity.y);
+        }
     }
 
     [Fact]
-    public void Arrow_flies_at_its_velocity_and_is_removed_by_an_enemy_or_after_five_seconds()
+    public void Arrow_is_removed_by_an_enemy_or_after_five_seconds()
     {
         Program.Run("w a fire 2");
-        Arrow_Behabiour arrow = All<Arrow_Behabiour>()[0];
-        Assert.Equal(-5f, arrow.rb.velocity.x);
-        Assert.Equal(5f, arrow.rb.velocity.y);
         Program.Run("240");
         Assert.Single(All<Arrow_Behabiour>());
         Program.Run("20");
