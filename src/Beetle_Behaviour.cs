@@ -36,8 +36,8 @@ public class Beetle_Behaviour : MonoBehaviour
         // next Update.
         rb.velocity = new Vector2(dirx * velocity, diry * velocity);
 
-        // The check is for exactly zero. It works because each arrow hit takes one life.
-        if(vidas == 0)
+        // Zero or below, since two arrows before one Update can step past 0.
+        if(vidas <= 0)
         {
             // Clearing the flag lets the spawner start its countdown for a replacement.
             bs.destoy = false;
@@ -53,8 +53,7 @@ public class Beetle_Behaviour : MonoBehaviour
             diry = 0;
             dirx = 1;
 
-            // transform.rotation.z is a quaternion component, not an angle in degrees.
-            rb.rotation = -90 + beetle.transform.rotation.z;
+            rb.rotation = -90;
 
             // Freezing Y keeps the beetle on the wall line while it moves horizontally.
             rb.constraints = RigidbodyConstraints2D.FreezePositionY;
@@ -64,7 +63,7 @@ public class Beetle_Behaviour : MonoBehaviour
             diry = -1;
             dirx = 0;
 
-            rb.rotation = 180 + beetle.transform.rotation.z;
+            rb.rotation = 180;
             rb.constraints = RigidbodyConstraints2D.FreezePositionX;
         }
         if (collision.GetComponent<Collider2D>().CompareTag("Col3"))
@@ -72,7 +71,7 @@ public class Beetle_Behaviour : MonoBehaviour
             diry = 0;
             dirx = -1;
 
-            rb.rotation = 90 + beetle.transform.rotation.z;
+            rb.rotation = 90;
             rb.constraints = RigidbodyConstraints2D.FreezePositionY;
 
 
@@ -82,7 +81,7 @@ public class Beetle_Behaviour : MonoBehaviour
             diry = 1;
             dirx = 0;
 
-            rb.rotation = 0 + beetle.transform.rotation.z;
+            rb.rotation = 0;
             rb.constraints = RigidbodyConstraints2D.FreezePositionX;
 
 

@@ -27,7 +27,7 @@ public class Eagle_Behaviour : MonoBehaviour
         }
 
         // Two arrow hits destroy it. Nothing respawns eagles individually.
-        if(vidas == 0)
+        if(vidas <= 0)
         {
             Destroy(gameObject);
         }

@@ -5,7 +5,7 @@ public class Pause_Menu : MonoBehaviour
 {
 
     /// <summary>
-    /// Static, so the value survives scene reloads unless Resume clears it.
+    /// Static, so the value survives scene reloads unless Resume or loadMenu clears it.
     /// </summary>
     public static bool GamePaused = false;
     public bool IsDead;
@@ -60,6 +60,7 @@ public class Pause_Menu : MonoBehaviour
     {
         // Restore the timescale before leaving so the menu scene does not stay frozen.
         Time.timeScale = 1f;
+        GamePaused = false;
         SceneManager.LoadSceneAsync("Menu");
     }
 }

@@ -16,8 +16,8 @@ public class Vida : MonoBehaviour
     void Update()
     {
 
-        // Exact comparison, which holds because damage steps of 10 from 100 always land on 0.
-        if(vida == 0)
+        // Zero or below, since two hits in one frame can step past 0.
+        if(vida <= 0)
         {
             pm.IsDead = true;
         }

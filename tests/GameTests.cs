@@ -197,6 +197,16 @@ public class GameTests
         Program.Run("d 200");
         Assert.Equal(eagles, All<Eagle_Behaviour>().Length);
         AssertAt(0, 0, Player().transform.position);
+
+        // Two hits in one frame from 10 step past 0 and still kill.
+        SceneManager.LoadSceneAsync("Scene");
+        Program.Run("");
+        vida = Player().GetComponent<Vida>();
+        vida.vida = 10;
+        vida.bajarVida();
+        vida.bajarVida();
+        Program.Run("");
+        Assert.True(Menus().DeathMenu.activeSelf);
     }
 
     [Fact]
